@@ -131,6 +131,7 @@ namespace EvtaVel
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             Animations.FadeIn(this, 300);
+            GetLauncherBackground();
             StartNotificationScheduler();
         }
 
@@ -250,6 +251,12 @@ namespace EvtaVel
                     }
                 }
 
+                // installed, but its folder is gone
+                if (File.Exists(isInstall) && !Directory.Exists(Properties.Settings.Default.GamePath))
+                {
+                    gamePathRequest.Show();
+                }
+
                 UpdateStatus(1);
             }
             catch
@@ -330,10 +337,14 @@ namespace EvtaVel
 
         private void SetBackgroundLocal(string url)
         {
+            ImageBrush background = new ImageBrush { Stretch = Stretch.UniformToFill };
+            background.SetImageBrushSource("/EvtaVel;component/Assets/" + url, UriKind.Relative);
+            border1.Background = background;
         }
 
         private void SetBackgroundUrl(BitmapImage imageLocal)
         {
+            border1.Background = new ImageBrush(imageLocal) { Stretch = Stretch.UniformToFill };
         }
 
         private async void LoadAccountInfo()
@@ -1298,7 +1309,7 @@ namespace EvtaVel
             btnInstall.IsEnabled = false;
         }
 
-        private void ActiveInstallButton()
+        public void ActiveInstallButton()
         {
             btnPlay.Visibility = Visibility.Collapsed;
             btnUpdate.Visibility = Visibility.Collapsed;
@@ -1545,6 +1556,13 @@ namespace EvtaVel
         private void btnGameMoreOptions_Click(object sender, RoutedEventArgs e)
         {
             TogglePopupGameMoreOptions();
+        }
+
+        private void btnSettings_Click(object sender, RoutedEventArgs e)
+        {
+            SettingsWindow settingsWindow = new SettingsWindow(this, _translator);
+            settingsWindow.Owner = this;
+            settingsWindow.ShowDialog();
         }
         #endregion
 

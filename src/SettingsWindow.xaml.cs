@@ -80,10 +80,12 @@ namespace EvtaVel
         private void RepairButton_Click(object sender, RoutedEventArgs e)
         {
             string appdataDownload = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\downloadIndex.txt";   // %localappdata%
-            // A repair is requested by writing REPAIR to synolia.txt and resetting
-            // downloadIndex.txt to "0". The player is then told to click Play.
-            File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\synolia.txt", "REPAIR");
+            // A repair is requested by writing PRE-INSTALL to synolia.txt and resetting
+            // downloadIndex.txt to "0": the main window's Install button then downloads the
+            // complete data again from the first file.
+            File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\synolia.txt", "PRE-INSTALL");
             File.WriteAllText(appdataDownload, "0");
+            mainWindow!.ActiveInstallButton();
             System.Windows.MessageBox.Show(_translator.GetTranslate(TranslatorMgr.TranslateIds.DATA_SAVED_CLICK_PLAY), "EvtaVel", MessageBoxButton.OK);
         }
         private void DeleteAppDataFile()

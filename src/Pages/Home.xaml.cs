@@ -73,9 +73,9 @@ namespace EvtaVel.Pages
                     JObject obj = JObject.Parse(item.ToString());
                     spLeftSideChangelog.Children.Add(new Changelog_Row(obj["category_name"]?.ToString(), obj["icon_url"]?.ToString(), obj["title"]?.ToString(), obj["description"]?.ToString(), obj["date"]?.ToString()));
 
-                    // The check follows the Add, so at most 51 rows are shown: the row added while
-                    // count is 51 triggers the break.
-                    if (count > 50) break;
+                    // The check follows the Add, so at most 50 rows are shown: the row added while
+                    // count is 50 triggers the break.
+                    if (count >= 50) break;
                     count++;
                 } 
             }

@@ -223,7 +223,7 @@ namespace EvtaVel.Translator
 
         /// <summary>
         /// Column index used by GetTranslate. The constructor sets it to LANG_EN, LANG_FR, LANG_ES,
-        /// LANG_DE or LANG_RU. It is public, so it can be assigned any CultureType afterwards,
+        /// LANG_DE, LANG_RU, LANG_PT, LANG_PL or LANG_SR. It is public, so it can be assigned any CultureType afterwards,
         /// including a number cast to the enum. GetTranslate does not range-check it, so a value
         /// outside 0 to 7 throws IndexOutOfRangeException on every lookup.
         /// </summary>
@@ -367,8 +367,8 @@ namespace EvtaVel.Translator
 
         /// <summary>
         /// Picks the column from the two-letter language of the given culture; region and script
-        /// are ignored. For example, "fr-CA" and "fr-FR" both yield "fr" and select LANG_FR, while
-        /// "pt-BR" yields "pt" and falls back to LANG_EN. A null culture throws
+        /// are ignored. For example, "fr-CA" and "fr-FR" both yield "fr" and select LANG_FR, and
+        /// "pt-BR" yields "pt" and selects LANG_PT. A null culture throws
         /// NullReferenceException here, because TwoLetterISOLanguageName is read with no check.
         /// </summary>
         public TranslatorMgr(System.Globalization.CultureInfo currentCulture)
@@ -393,10 +393,17 @@ namespace EvtaVel.Translator
                 case "ru":
                     _currentCulture = CultureType.LANG_RU;
                     break;
-                // Every language without a case lands here, including "pt", "pl" and "sr". The
-                // constructor therefore never selects LANG_PT, LANG_PL or LANG_SR, even though the
-                // table has columns for them. The invariant culture reports "iv" and also ends up
-                // on English.
+                case "pt":
+                    _currentCulture = CultureType.LANG_PT;
+                    break;
+                case "pl":
+                    _currentCulture = CultureType.LANG_PL;
+                    break;
+                case "sr":
+                    _currentCulture = CultureType.LANG_SR;
+                    break;
+                // Every language without a case lands here. The invariant culture reports "iv"
+                // and also ends up on English.
                 default:
                     _currentCulture = CultureType.LANG_EN;
                     break;

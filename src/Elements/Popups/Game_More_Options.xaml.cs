@@ -58,12 +58,9 @@ namespace EvtaVel.Elements.Popups
             if (_instance != null)
             {
                 // While the main window reports an update in progress, the folder change and
-                // reinstall buttons are disabled.
-                if (_instance.isUpdating)
-                {
-                    btnLocateGame.IsEnabled = false;
-                    btnReinstallGame.IsEnabled = false;
-                }
+                // reinstall buttons are disabled; once it has ended they are enabled again.
+                btnLocateGame.IsEnabled = !_instance.isUpdating;
+                btnReinstallGame.IsEnabled = !_instance.isUpdating;
             }
             // Any code not listed, including an empty setting, shows the English (US) label.
             switch (Properties.Settings.Default.InterfaceLang)

@@ -1,5 +1,6 @@
 using EvtaVel.Library;
 using EvtaVel.Properties;
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
@@ -57,10 +58,11 @@ namespace EvtaVel.Elements.Popups
                             // pick a folder or exit.
                             if (result.ToString() == "OK" && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                             {
-                                // Saved exactly as chosen, without an added trailing backslash,
-                                // and launcher.txt is not written here.
-                                Settings.Default.GamePath = fbd.SelectedPath;
+                                // Stored as btnLocateGame_Click does: with a trailing backslash,
+                                // and mirrored to launcher.txt, which LaunchGame reads back.
+                                Settings.Default.GamePath = fbd.SelectedPath + "\\";
                                 Settings.Default.Save();
+                                File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Synolia\\launcher.txt", fbd.SelectedPath + "\\");
                                 Close();
                                 return;
                             }

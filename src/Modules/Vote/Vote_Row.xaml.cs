@@ -97,11 +97,12 @@ namespace EvtaVel.Modules.Vote
         }
 
         /// <summary>
-        /// Each tick shows the current count before decrementing it. The first tick repeats the
-        /// value shown on load, and "ready" appears one tick after the count reaches zero.
+        /// Each tick counts one second down, then shows the new count, or "ready" once it reaches
+        /// zero.
         /// </summary>
         private void Timer_Tick(object? sender, EventArgs e)
         {
+            pCooldownSecondsLeft--;
             if (pCooldownSecondsLeft > 0)
             {
                 int hours = pCooldownSecondsLeft / 3600;
@@ -118,8 +119,6 @@ namespace EvtaVel.Modules.Vote
                 }
                 timeLeft += $"{seconds}s";
                 cooldownHolder.Text = timeLeft;
-
-                pCooldownSecondsLeft--;
                 return;
             }
 
