@@ -86,7 +86,7 @@ namespace EvtaVel
             File.WriteAllText(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\synolia.txt", "PRE-INSTALL");
             File.WriteAllText(appdataDownload, "0");
             mainWindow!.ActiveInstallButton();
-            System.Windows.MessageBox.Show(_translator.GetTranslate(TranslatorMgr.TranslateIds.DATA_SAVED_CLICK_PLAY), "EvtaVel", MessageBoxButton.OK);
+            System.Windows.MessageBox.Show(_translator.GetTranslate(TranslatorMgr.TranslateIds.DATA_SAVED), "EvtaVel", MessageBoxButton.OK);
         }
         private void DeleteAppDataFile()
         {
@@ -96,13 +96,16 @@ namespace EvtaVel
             int files = Directory.GetFiles(appdata, "*.*").Length;
             if (files != 0)
             {
-                // A reinstall is requested by deleting synolia.txt. Both branches close the
-                // window, and only the message says whether the file existed.
+                // A reinstall is requested by deleting synolia.txt and downloadIndex.txt, as the
+                // options popup's reinstall does, and showing the Install button. Both branches
+                // close the window, and only the message says whether the file existed.
                 bool file = File.Exists(appdata + @"synolia.txt");
                 if (file == true)
                 {
                     File.Delete(appdata + @"synolia.txt");
-                    System.Windows.MessageBox.Show(_translator.GetTranslate(TranslatorMgr.TranslateIds.DATA_SAVED_CLICK_PLAY), "EvtaVel", MessageBoxButton.OK);
+                    File.Delete(appdata + @"downloadIndex.txt");
+                    mainWindow!.ActiveInstallButton();
+                    System.Windows.MessageBox.Show(_translator.GetTranslate(TranslatorMgr.TranslateIds.DATA_SAVED), "EvtaVel", MessageBoxButton.OK);
                     Close();
                 } else
                 {

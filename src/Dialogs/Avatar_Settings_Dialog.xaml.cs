@@ -60,9 +60,10 @@ namespace EvtaVel.Dialogs
 
         private void btnSave_Click(object sender, RoutedEventArgs e)
         {
-            // An empty or unchanged address is no change.
+            // An empty or unchanged address, or one that isn't an absolute http or https address, is no change.
             string url = newAvatarUrlHolder.Text.Trim();
-            if (url.Length > 0 && url != pCurrentAvatarUrl)
+            if (Uri.TryCreate(url, UriKind.Absolute, out Uri uri) && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                && url != pCurrentAvatarUrl)
             {
                 pNewAvatarUrl = url;
                 AvatarChanged = true;

@@ -193,6 +193,8 @@ namespace EvtaVel.Pages
             {
                 Unload();
                 launcher.pageAccountInventory.Load();
+                // The Inventory has no menu button: the Account button leads back.
+                launcher.lsButtonAccount.IsEnabled = true;
             }
         }
 

@@ -1,6 +1,7 @@
 // Stand-in for the game's web API, world server and file server, written for local runs of the launcher.
 // - Web API on http://localhost:5080/api (Settings.api_url): GET ?skey=KEY&action&param=value..., try_connexion is a POST form.
-// - Game files from files/ under /game/ (Settings.api_url_game) and under the load balancer's /api/Launcher/game/.
+// - Game files from files/ under /game/ (Settings.api_url_game) and under the load balancer's /api/Launcher/game/;
+//   the stand-in game client (stubs/GameClient) as Synolia.dat and the stand-in updater (stubs/Updater) as Updater.exe.
 // - Placeholder pictures from images/ under /images/.
 // - World server on 127.0.0.1:8085: accepts TCP connections and closes them, for the server status row.
 // The data come from data.json; what the launcher changes (points, cooldowns, avatar, rewards, status) is kept in memory.
@@ -15,6 +16,12 @@ var app = WebApplication.CreateBuilder(args).Build();
 string root = app.Environment.ContentRootPath;
 string filesFolder = Path.GetFullPath(Path.Combine(root, "files"));
 string imagesFolder = Path.GetFullPath(Path.Combine(root, "images"));
+// The stand-in programs, built with the server and copied beside it, under the names the launcher downloads.
+var programs = new Dictionary<string, string>
+{
+    ["Synolia.dat"] = Path.Combine(AppContext.BaseDirectory, "GameClient.exe"),
+    ["Updater.exe"] = Path.Combine(AppContext.BaseDirectory, "Updater.exe"),
+};
 JsonObject data = JsonNode.Parse(File.ReadAllText(Path.Combine(root, "data.json")))!.AsObject();
 var jsonOptions = new JsonSerializerOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 var voteReadyAt = new Dictionary<(int AccountId, int SiteId), DateTime>();
@@ -33,8 +40,8 @@ app.MapMethods("/api", ["GET", "POST"], async (HttpRequest request) =>
     lock (data) return Answer(p);
 });
 // Game files under api_url_game and under the load balancer's path; pictures under /images/.
-app.MapGet("/game/{**path}", (string? path) => Serve(filesFolder, path ?? ""));
-app.MapGet("/api/Launcher/game/{**path}", (string? path) => Serve(filesFolder, path ?? ""));
+app.MapGet("/game/{**path}", (string? path) => ServeGame(path ?? ""));
+app.MapGet("/api/Launcher/game/{**path}", (string? path) => ServeGame(path ?? ""));
 app.MapGet("/images/{name}", (string name) => Serve(imagesFolder, name));
 
 app.Run("http://localhost:5080");
@@ -139,7 +146,7 @@ string Answer(Dictionary<string, string> p)
             case "get_version_launcher": return (string)data["version_launcher"]!;
             case "get_realmlist": return (string)data["realmlist"]!;
             case "get_load_balancer": return (string)data["load_balancer"]!;
-            case "get_dat_file_size": return FileSize("Synolia.dat");
+            case "get_dat_file_size": return new FileInfo(programs["Synolia.dat"]).Length.ToString();
             case "get_full_data_size": return FileSize("data-full.zip");
             case "get_minimal_data_size": return FileSize("data-minimal.zip");
             case "get_full_data_files_size": return Directory.GetFiles(Path.Combine(filesFolder, "Data", "data")).Sum(f => new FileInfo(f).Length).ToString();
@@ -167,6 +174,8 @@ bool Pay(JsonObject account, int dp, int vp)
     account["vote_points"] = (int)account["vote_points"]! - vp;
     return true;
 }
+
+IResult ServeGame(string path) => programs.TryGetValue(path, out string? program) ? Results.File(program, "application/octet-stream") : Serve(filesFolder, path);
 
 // Maps a request path to a file under folder; the launcher writes some paths with backslashes or doubled slashes.
 IResult Serve(string folder, string path)

@@ -3,7 +3,8 @@ using System.Windows.Controls;
 namespace EvtaVel.Elements.Buttons
 {
     /// <summary>
-    /// The game buttons under the pages; MainWindow sets their Content, IsEnabled and Visibility.
+    /// The game buttons under the pages; MainWindow sets the Content of Play, Update and Install and their IsEnabled and Visibility.
+    /// The options button shows ☰ (MainWindow.xaml).
     /// </summary>
     public class GameButtonPlay : Button
     {
