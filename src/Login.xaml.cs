@@ -93,6 +93,15 @@ namespace EvtaVel
         private void DownloadBackgroundMovieCompleted(object sender, AsyncCompletedEventArgs e)
         {
             string BackgroundMoviePath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\back1.mp4";
+            if (e?.Error != null)
+            {
+                // A failed download leaves no file behind, so the next start downloads it again.
+                if (File.Exists(BackgroundMoviePath))
+                {
+                    File.Delete(BackgroundMoviePath);
+                }
+                return;
+            }
             backgroundHolder.Source = new Uri(BackgroundMoviePath);
             backgroundHolder.Position = TimeSpan.FromSeconds(0);
             backgroundHolder.Play();
@@ -318,6 +327,10 @@ namespace EvtaVel
             if (checkboxLogin.IsChecked == true)
             {
                 DataSerializer<AuthData>.SaveObject(new AuthData(textBoxUsername.Text, textBoxPassword.Password), Config.LocalConfiguration.Instance.Files.AuthDataFile);
+            }
+            else if (File.Exists(Config.LocalConfiguration.Instance.Files.AuthDataFile))
+            {
+                File.Delete(Config.LocalConfiguration.Instance.Files.AuthDataFile);
             }
             Settings.Default.AutoLogin = (bool)checkboxLogin.IsChecked;
             Settings.Default.Save();

@@ -149,6 +149,8 @@ namespace EvtaVel
             }
             catch
             {
+                culture = new CultureInfo(Properties.Settings.Default.InterfaceLang);
+                _translator = new TranslatorMgr(culture);
                 string msgError = "### Error 200 ###\n" + _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_200);
                 Logger.Error("### Error 200 ### - " + _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_200));
                 Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
@@ -457,7 +459,7 @@ namespace EvtaVel
             try
             {
                 string request = string.Format(Properties.Settings.Default.api_url + "?skey={0}&update_avatar&avatar={1}&accountId={2}",
-                 Properties.Settings.Default.skey_api, image_url, Vars.AccountId);
+                 Properties.Settings.Default.skey_api, Uri.EscapeDataString(image_url), Vars.AccountId);
                 string result = await new WebClient().DownloadStringTaskAsync(request);
                 if (result == "OK") {
                     Extensions.SetImageBrushSource(avatarHolder, image_url, UriKind.Absolute);
@@ -843,7 +845,10 @@ namespace EvtaVel
             }
             catch
             {
+                isUpdating = false;
+                spDownloadInfo.Visibility = Visibility.Hidden;
                 Logger.Error("UpdateGameFiles - Crash Exception handler");
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_CONNEXION), Application.Current.MainWindow);
             }
         }
 
@@ -937,7 +942,11 @@ namespace EvtaVel
             }
             catch
             {
+                isUpdating = false;
+                spDownloadInfo.Visibility = Visibility.Hidden;
+                btnInstall.IsEnabled = true;
                 Logger.Error("DownloadPreDataFiles - Crash Exception handler");
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_CONNEXION), Application.Current.MainWindow);
             }
 
         }
@@ -970,6 +979,13 @@ namespace EvtaVel
         private void UpdateLauncher_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
             Logger.Log("StartUpdater");
+            if (e.Error != null)
+            {
+                Logger.Error("StartUpdater - " + e.Error.Message);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_CONNEXION), Application.Current.MainWindow);
+                btnPlay.IsEnabled = true;
+                return;
+            }
             string progPath = File.ReadAllLines(confLauncher)[0] + "\\Updater.exe";
             var process = new Process
             {
@@ -1005,6 +1021,7 @@ namespace EvtaVel
             spDownloadInfo.Visibility = Visibility.Visible;
             spDownloadInfoText.Text = "Extracting data in progress..";
 
+            bool error = false;
             Task.Factory.StartNew(() =>
             {
                 try
@@ -1023,8 +1040,8 @@ namespace EvtaVel
                 }
                 catch
                 {
+                    error = true;
                     Logger.Error("### Fatal Error 91 ###");
-                    Extensions.ShowPopup(Properties.Settings.Default.AppName, "### Fatal Error 91 ###", Application.Current.MainWindow);
                 }
             }).ContinueWith(t =>
             {
@@ -1036,7 +1053,19 @@ namespace EvtaVel
                     // Delete Data.zip
                     File.Delete(zipPath);
 
-                    if (downloadType == "MINIMAL")
+                    if (error)
+                    {
+                        // The Data folder is removed so that the next Install downloads and extracts again.
+                        if (Directory.Exists(dataPath))
+                        {
+                            Directory.Delete(dataPath, true);
+                        }
+                        isUpdating = false;
+                        downloadBar.Visibility = Visibility.Hidden;
+                        btnInstall.IsEnabled = true;
+                        Extensions.ShowPopup(Properties.Settings.Default.AppName, "### Fatal Error 91 ###", Application.Current.MainWindow);
+                    }
+                    else if (downloadType == "MINIMAL")
                     {
                         File.WriteAllText(isInstall, "INSTALL");
                         isUpdating = false;
@@ -1087,43 +1116,53 @@ namespace EvtaVel
         private async void StartCompleteDownload(string dataId)
         {
             Logger.Log("StartCompleteDownload");
-
-            spDownloadInfo.Visibility = Visibility.Visible;
-            spDownloadInfoText.Text = "Preparing to download..";
-            gameUpdater = new Library.GameUpdater();
-
-            string[] datafileList = new ClientFiles().GetDataFiles();
-            List<Library.DownloadFile> downloadFilesList = new List<Library.DownloadFile>();
-
-            long dataFileSize = 1073741821;
-
-            string request = string.Format(Properties.Settings.Default.api_url + "?skey={0}&get_full_data_files_size", Properties.Settings.Default.skey_api);
-            string jsonResult = await new WebClient().DownloadStringTaskAsync(request);
-            long lastFileSizeFullData = long.Parse(jsonResult) - (dataFileSize * (datafileList.Length - 1));
-
-            await Task.Run(() =>
+            try
             {
-                for (int id = int.Parse(dataId); id < datafileList.Length; id++)
+                spDownloadInfo.Visibility = Visibility.Visible;
+                spDownloadInfoText.Text = "Preparing to download..";
+                gameUpdater = new Library.GameUpdater();
+
+                string[] datafileList = new ClientFiles().GetDataFiles();
+                List<Library.DownloadFile> downloadFilesList = new List<Library.DownloadFile>();
+
+                long dataFileSize = 1073741821;
+
+                string request = string.Format(Properties.Settings.Default.api_url + "?skey={0}&get_full_data_files_size", Properties.Settings.Default.skey_api);
+                string jsonResult = await new WebClient().DownloadStringTaskAsync(request);
+                long lastFileSizeFullData = long.Parse(jsonResult) - (dataFileSize * (datafileList.Length - 1));
+
+                await Task.Run(() =>
                 {
-                    string fileTo = datafileList[id];
-                    if (id == datafileList.Length - 1)
+                    for (int id = int.Parse(dataId); id < datafileList.Length; id++)
                     {
-                        downloadFilesList.Add(new Library.DownloadFile(GetLoadBalancerServer() + "Data//data//" + fileTo, "Data//data//" + fileTo, lastFileSizeFullData));
-                    } else {
-                        downloadFilesList.Add(new Library.DownloadFile(GetLoadBalancerServer() + "Data//data//" + fileTo, "Data//data//" + fileTo, dataFileSize));
+                        string fileTo = datafileList[id];
+                        if (id == datafileList.Length - 1)
+                        {
+                            downloadFilesList.Add(new Library.DownloadFile(GetLoadBalancerServer() + "Data//data//" + fileTo, "Data//data//" + fileTo, lastFileSizeFullData));
+                        } else {
+                            downloadFilesList.Add(new Library.DownloadFile(GetLoadBalancerServer() + "Data//data//" + fileTo, "Data//data//" + fileTo, dataFileSize));
+                        }
                     }
-                }
-            });
+                });
 
-            spDownloadInfo.Visibility = Visibility.Hidden;
-            spDownloadInfoText.Text = "";
-            spDownloadDetails.Visibility = Visibility.Visible;
+                spDownloadInfo.Visibility = Visibility.Hidden;
+                spDownloadInfoText.Text = "";
+                spDownloadDetails.Visibility = Visibility.Visible;
 
-            await gameUpdater.SetDownloadList(downloadFilesList);
-            gameUpdater.Start();
-            gameUpdater.ProgressChangedEvent += OnGameUpdateProgressChanged;
-            gameUpdater.CompletedDataFileEvent += DownloadDataFiles_CompletedDataFileEvent;
-            gameUpdater.CompletedEvent += DownloadDataFiles_CompletedEvent;
+                await gameUpdater.SetDownloadList(downloadFilesList);
+                gameUpdater.Start();
+                gameUpdater.ProgressChangedEvent += OnGameUpdateProgressChanged;
+                gameUpdater.CompletedDataFileEvent += DownloadDataFiles_CompletedDataFileEvent;
+                gameUpdater.CompletedEvent += DownloadDataFiles_CompletedEvent;
+            }
+            catch
+            {
+                isUpdating = false;
+                spDownloadInfo.Visibility = Visibility.Hidden;
+                btnInstall.IsEnabled = true;
+                Logger.Error("StartCompleteDownload - Crash Exception handler");
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, _translator.GetTranslate(TranslatorMgr.TranslateIds.ERROR_CONNEXION), Application.Current.MainWindow);
+            }
         }
 
         private void DownloadDataFiles_CompletedDataFileEvent(object sender, AsyncCompletedEventArgs e)
@@ -1187,6 +1226,8 @@ namespace EvtaVel
             {
                 Logger.Error("### Error 120 ###");
                 Extensions.ShowPopup(Properties.Settings.Default.AppName, "### Error 120 ###", Application.Current.MainWindow);
+                btnPlay.IsEnabled = true;
+                return;
             }
 
             //Patch game with new realmlist
@@ -1374,9 +1415,16 @@ namespace EvtaVel
         private async void UpdateStatus(int status)
         {
             //Update online status
-            string request = string.Format(Properties.Settings.Default.api_url + "?skey={0}&update_status&accountId={1}&status={2}",
-                Properties.Settings.Default.skey_api, Vars.AccountId, status);
-            await new WebClient().DownloadStringTaskAsync(request).ConfigureAwait(false);
+            try
+            {
+                string request = string.Format(Properties.Settings.Default.api_url + "?skey={0}&update_status&accountId={1}&status={2}",
+                    Properties.Settings.Default.skey_api, Vars.AccountId, status);
+                await new WebClient().DownloadStringTaskAsync(request).ConfigureAwait(false);
+            }
+            catch
+            {
+                Logger.Error("UpdateStatus - Crash Exception handler");
+            }
         }
 
         #endregion

@@ -58,7 +58,7 @@ namespace EvtaVel
                 string[] lines = File.ReadAllLines(appdata);
                 // The Repair button is shown only when the first line of download.txt is exactly
                 // "FULL". If the file is absent, the button keeps its XAML default visibility.
-                if (lines[0] == "FULL")
+                if (lines.Length > 0 && lines[0] == "FULL")
                 {
                     RepairButton.Visibility = Visibility.Visible;
                 } else

@@ -24,6 +24,15 @@ namespace EvtaVel.Tests
         }
 
         [Fact]
+        public void AccountPageLabelsKeepTheirOwnText()
+        {
+            TranslatorMgr translator = new TranslatorMgr(new CultureInfo("es-ES"));
+
+            Assert.Equal("UNSTUCK", translator.GetTranslate(TranslatorMgr.TranslateIds.UNSTUCK));
+            Assert.Equal("NEVER", translator.GetTranslate(TranslatorMgr.TranslateIds.NEVER));
+        }
+
+        [Fact]
         public void OutOfRangeIdGivesTheMarker()
         {
             TranslatorMgr translator = new TranslatorMgr(new CultureInfo("fr-FR"));

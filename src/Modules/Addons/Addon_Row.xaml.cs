@@ -59,16 +59,16 @@ namespace EvtaVel.Modules.Addons
                 try
                 {
                     DirectoryInfo di = new DirectoryInfo(this.pFolderPath);
-                    // If deletion fails partway, the exception is swallowed and the page is not
-                    // reloaded. The row then stays, though some files may already be gone.
+                    // If deletion fails partway, the page is reloaded and the error is shown.
                     di.Delete(true);
 
                     //Simply Reload the addon page.
                     mainWindow.pageAddons.Load();
                 }
-                catch
+                catch (System.Exception ex)
                 {
-
+                    mainWindow.pageAddons.Load();
+                    Extensions.ShowPopup(Properties.Settings.Default.AppName, ex.Message, mainWindow);
                 }
             }
         }

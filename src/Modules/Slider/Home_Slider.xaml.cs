@@ -28,8 +28,7 @@ namespace EvtaVel.Modules.Slider
         }
 
         /// <summary>
-        /// If the fetch fails, the list stays empty but the slider still starts.
-        /// DisplayBackgroundIndex then catches the bad index and shows a popup.
+        /// If the fetch fails, the list stays empty and the slider does not start.
         /// </summary>
         private async void UserControl_Loaded(object sender, RoutedEventArgs e)
         {
@@ -59,6 +58,10 @@ namespace EvtaVel.Modules.Slider
             // This runs synchronously. Index 0 is skipped because DisplayBackgroundIndex loads it
             // right after.
             CacheAllImagesAsync();
+            if (sliderResponse.Count == 0)
+            {
+                return;
+            }
             StartSlider();
         }
 
@@ -76,9 +79,7 @@ namespace EvtaVel.Modules.Slider
         private void Slider_timer_Tick(object? sender, EventArgs e)
         {
             slider_index++;
-            // The slide count is fixed at three here, in SpawnDots and in both nav buttons,
-            // whatever sliderResponse.Count is. These places must stay in step.
-            if (slider_index >= 3)
+            if (slider_index >= sliderResponse.Count)
             {
                 slider_index = 0;
             }
@@ -92,7 +93,7 @@ namespace EvtaVel.Modules.Slider
             int index = 0;
             try
             {
-                for (int i = 0; i < 3; i++)
+                for (int i = 0; i < sliderResponse.Count; i++)
                 {
                     SliderDot sliderDot = new SliderDot { Slider_Index = index };
                     sliderDot.Click += (s, e) =>
@@ -161,8 +162,8 @@ namespace EvtaVel.Modules.Slider
         {
             slider_timer.Stop();
             slider_index--;
-            // Wraps from the first slide to the third.
-            if (slider_index < 0) { slider_index = 2; }
+            // Wraps from the first slide to the last.
+            if (slider_index < 0) { slider_index = sliderResponse.Count - 1; }
             DisplayBackgroundIndex(slider_index);
             SetSelectedVisualDot(slider_index);
             slider_timer.Start();
@@ -172,7 +173,7 @@ namespace EvtaVel.Modules.Slider
         {
             slider_timer.Stop();
             slider_index++;
-            if (slider_index > 2) { slider_index = 0; }
+            if (slider_index > sliderResponse.Count - 1) { slider_index = 0; }
             DisplayBackgroundIndex(slider_index);
             SetSelectedVisualDot(slider_index);
             slider_timer.Start();
