@@ -279,7 +279,7 @@ namespace EvtaVel
         }
         #endregion Initialize all
 
-        #region background and Media Elements ✓
+        #region background and Media Elements
         public void GetLauncherBackground()
         {
             // get url from launcher
@@ -397,7 +397,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region Common methods UI ✓
+        #region Common methods UI
         public void TogglePopupGameMoreOptions(bool hide = false)
         {
             if (hide)
@@ -543,7 +543,7 @@ namespace EvtaVel
         }
         #endregion Common methods UI
 
-        #region Game functions ✓
+        #region Game functions
 
         public bool CheckFreeDiskSpaceForGame(string location)
         {
@@ -816,7 +816,7 @@ namespace EvtaVel
             return update;
         }
 
-        #region Downloader ✓
+        #region Downloader
         public async Task UpdateGameFiles()
         {
             Logger.Log("UpdateGameFiles");
@@ -1329,7 +1329,7 @@ namespace EvtaVel
         }
         #endregion client
 
-        #region buttons client ✓
+        #region buttons client
         private void ActivePlayButton()
         {
             btnPlay.Visibility = Visibility.Visible;
@@ -1410,7 +1410,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region user mini auth panel ✓
+        #region user mini auth panel
 
         private async void UpdateStatus(int status)
         {
@@ -1429,7 +1429,7 @@ namespace EvtaVel
 
         #endregion
 
-        #region This + nav buttons methods ✓
+        #region This + nav buttons methods
 
         private void WindowExitButton_Click(object sender, RoutedEventArgs e)
         {
@@ -1441,7 +1441,7 @@ namespace EvtaVel
             WindowState = WindowState.Minimized;
         }
 
-        #endregion This + right-side nav buttons methods ✓
+        #endregion This + right-side nav buttons methods
 
         #region Button left side menu
         private void btnLogout_Click(object sender, RoutedEventArgs e)
@@ -1553,7 +1553,7 @@ namespace EvtaVel
 
         #endregion
 
-        #region Play Button PLAY ✓
+        #region Play Button PLAY
 
         private void btnPlay_Click(object sender, RoutedEventArgs e)
         {
@@ -1566,7 +1566,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region Play Button UPDATE ✓
+        #region Play Button UPDATE
         private async void btnUpdate_Click(object sender, RoutedEventArgs e)
         {
             Logger.Debug("btnUpdate_Click");
@@ -1574,7 +1574,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region Play Button INSTALL ✓
+        #region Play Button INSTALL
         private void btnInstall_Click(object sender, RoutedEventArgs e)
         {
             Logger.Debug("btnInstall_Click");
@@ -1600,7 +1600,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region btnMoreOptions ✓
+        #region btnMoreOptions
         private void btnGameMoreOptions_Click(object sender, RoutedEventArgs e)
         {
             TogglePopupGameMoreOptions();
@@ -1614,7 +1614,7 @@ namespace EvtaVel
         }
         #endregion
 
-        #region Changement background ✓
+        #region Changement background
 
         private void Border_MouseLeave(object sender, System.Windows.Input.MouseEventArgs e)
         {
