@@ -46,7 +46,7 @@ namespace EvtaVel
             {
                 e.Handled = true;
                 var timer = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromMilliseconds(10) };
-                timer.Tick += (a1, a2) =>
+                timer.Tick += (s, args) =>
                 {
                     timer.IsEnabled = false;
                     if (textBox as TextBox != null)

@@ -263,9 +263,9 @@ namespace EvtaVel
             }
             catch
             {
-                string msgEroor = "### Error 250 ###";
-                Logger.Error(msgEroor);
-                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgEroor, Application.Current.MainWindow);
+                string msgError = "### Error 250 ###";
+                Logger.Error(msgError);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
             }
         }
 
@@ -341,12 +341,12 @@ namespace EvtaVel
         {
             ImageBrush background = new ImageBrush { Stretch = Stretch.UniformToFill };
             background.SetImageBrushSource("/EvtaVel;component/Assets/" + url, UriKind.Relative);
-            border1.Background = background;
+            backgroundBorder.Background = background;
         }
 
         private void SetBackgroundUrl(BitmapImage imageLocal)
         {
-            border1.Background = new ImageBrush(imageLocal) { Stretch = Stretch.UniformToFill };
+            backgroundBorder.Background = new ImageBrush(imageLocal) { Stretch = Stretch.UniformToFill };
         }
 
         private async void LoadAccountInfo()
@@ -741,9 +741,9 @@ namespace EvtaVel
             }
             catch
             {
-                string msgEroor = "### Error 153 ###";
-                Logger.Error(msgEroor);
-                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgEroor, Application.Current.MainWindow);
+                string msgError = "### Error 153 ###";
+                Logger.Error(msgError);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
             }
 
             return haveUpdate;
@@ -864,9 +864,9 @@ namespace EvtaVel
             }
             catch
             {
-                string msgEroor = "### Error 154 ###";
-                Logger.Error(msgEroor);
-                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgEroor, Application.Current.MainWindow);
+                string msgError = "### Error 154 ###";
+                Logger.Error(msgError);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
             }
 
             if (File.Exists(isInstall))
@@ -1107,9 +1107,9 @@ namespace EvtaVel
             }
             catch
             {
-                string msgEroor = "### Error 155 ###";
-                Logger.Error(msgEroor);
-                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgEroor, Application.Current.MainWindow);
+                string msgError = "### Error 155 ###";
+                Logger.Error(msgError);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
             }
         }
 
@@ -1216,9 +1216,9 @@ namespace EvtaVel
             }
             catch
             {
-                string msgEroor = "### Error 156 ###";
-                Logger.Error(msgEroor);
-                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgEroor, Application.Current.MainWindow);
+                string msgError = "### Error 156 ###";
+                Logger.Error(msgError);
+                Extensions.ShowPopup(Properties.Settings.Default.AppName, msgError, Application.Current.MainWindow);
             }
 
             //Verify files exist

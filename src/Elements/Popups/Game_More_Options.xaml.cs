@@ -54,13 +54,13 @@ namespace EvtaVel.Elements.Popups
             // Runs again on each toggle so the texts follow a language chosen since the popup was
             // last shown.
             TranslateWpfFields();
-            var _instance = System.Windows.Application.Current.MainWindow as MainWindow;
-            if (_instance != null)
+            var mainWindow = System.Windows.Application.Current.MainWindow as MainWindow;
+            if (mainWindow != null)
             {
                 // While the main window reports an update in progress, the folder change and
                 // reinstall buttons are disabled; once it has ended they are enabled again.
-                btnLocateGame.IsEnabled = !_instance.isUpdating;
-                btnReinstallGame.IsEnabled = !_instance.isUpdating;
+                btnLocateGame.IsEnabled = !mainWindow.isUpdating;
+                btnReinstallGame.IsEnabled = !mainWindow.isUpdating;
             }
             // Any code not listed, including an empty setting, shows the English (US) label.
             switch (Properties.Settings.Default.InterfaceLang)
@@ -170,9 +170,9 @@ namespace EvtaVel.Elements.Popups
             bool serverStatus = await logic.CheckConnectionToServerAsync(Properties.Settings.Default.world_ip, int.Parse(Properties.Settings.Default.world_port));
             // Clearing first keeps a single status row after each refresh.
             spRealmsStatus.Children.Clear();
-            Realm_Status_Row_Small realmStatusOffline = new Realm_Status_Row_Small(1, "Synolia Server", serverStatus);
-            realmStatusOffline.Margin = new Thickness(0, 15, 0, 0);
-            spRealmsStatus.Children.Add(realmStatusOffline);
+            Realm_Status_Row_Small realmStatus = new Realm_Status_Row_Small(1, "Synolia Server", serverStatus);
+            realmStatus.Margin = new Thickness(0, 15, 0, 0);
+            spRealmsStatus.Children.Add(realmStatus);
 
             // Refresh every 60 second
             DispatcherTimer timer = new DispatcherTimer();
@@ -261,12 +261,12 @@ namespace EvtaVel.Elements.Popups
         private void btnLocateGame_Click(object sender, RoutedEventArgs e)
         {
             Logger.Debug($"btnLocateGame_Click");
-            var _instance = System.Windows.Application.Current.MainWindow as MainWindow;
-            if (_instance != null)
+            var mainWindow = System.Windows.Application.Current.MainWindow as MainWindow;
+            if (mainWindow != null)
             {
                 // Ignored while an update is running. When the main window is not a MainWindow,
                 // nothing happens.
-                if (!_instance.isUpdating)
+                if (!mainWindow.isUpdating)
                 {
                     try
                     {
@@ -303,11 +303,11 @@ namespace EvtaVel.Elements.Popups
         }
         private void btnInterfaceLanguage_Click(object sender, RoutedEventArgs e)
         {
-            var _instance = System.Windows.Application.Current.MainWindow as MainWindow;
-            if (_instance != null)
+            var mainWindow = System.Windows.Application.Current.MainWindow as MainWindow;
+            if (mainWindow != null)
             {
                 // The options popup is toggled with true before the modal language window opens.
-                _instance.TogglePopupGameMoreOptions(true);
+                mainWindow.TogglePopupGameMoreOptions(true);
                 LanguagesWindow languagesWindow = new LanguagesWindow(System.Windows.Application.Current.MainWindow);
                 // ShowDialog blocks until the language window closes.
                 languagesWindow.ShowDialog();
@@ -394,14 +394,14 @@ namespace EvtaVel.Elements.Popups
 
         private void btnDisplayLogs_Click(object sender, RoutedEventArgs e)
         {
-            string namedPipeLogfile = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Synolia\\EvtaVel.log");
-            if (File.Exists(namedPipeLogfile))
+            string logFilePath = System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + "\\Synolia\\EvtaVel.log");
+            if (File.Exists(logFilePath))
             {
                 // UseShellExecute is needed so Windows opens the log with its associated app
                 // rather than trying to run it. If the log is missing, nothing happens.
                 System.Diagnostics.Process.Start(new ProcessStartInfo
                 {
-                    FileName = namedPipeLogfile,
+                    FileName = logFilePath,
                     UseShellExecute = true
                 });
             }

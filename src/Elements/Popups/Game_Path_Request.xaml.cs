@@ -40,12 +40,12 @@ namespace EvtaVel.Elements.Popups
 
         private void btnBrowse_Click(object sender, RoutedEventArgs e)
         {
-            MainWindow _instance = Application.Current.MainWindow as MainWindow;
-            if (_instance != null)
+            MainWindow mainWindow = Application.Current.MainWindow as MainWindow;
+            if (mainWindow != null)
             {
                 // The folder cannot be changed while the main window reports an update in
                 // progress.
-                if (!_instance.isUpdating)
+                if (!mainWindow.isUpdating)
                 {
                     try
                     {

@@ -41,67 +41,67 @@ namespace EvtaVel.Modules.Changelogs
             this.descriptionHolder.Text = "";
 
             // Create content to set.
-            string outputdescript = this.pDescription;
+            string remainingText = this.pDescription;
             try
             {
-                if (outputdescript.IndexOf("https://") >= 0)
+                if (remainingText.IndexOf("https://") >= 0)
                 {
-                    while (outputdescript.IndexOf("https://") >= 0)
+                    while (remainingText.IndexOf("https://") >= 0)
                     {
-                        int token0 = outputdescript.IndexOf("https://");
-                        if (token0 >= 0)
+                        int linkStart = remainingText.IndexOf("https://");
+                        if (linkStart >= 0)
                         {
-                            this.descriptionHolder.Inlines.Add(outputdescript.Substring(0, token0));
-                            outputdescript = outputdescript.Substring(token0);
+                            this.descriptionHolder.Inlines.Add(remainingText.Substring(0, linkStart));
+                            remainingText = remainingText.Substring(linkStart);
                         }
 
-                        int token1 = outputdescript.IndexOf(' ');
-                        int token2 = outputdescript.IndexOf(Convert.ToChar(13));
+                        int spaceIndex = remainingText.IndexOf(' ');
+                        int carriageReturnIndex = remainingText.IndexOf(Convert.ToChar(13));
 
                         // & binds tighter than ||. A space ends the link when it comes before the
                         // first carriage return, or when there is no carriage return at all.
-                        if (token1 > 0 & token2 > 0 & token1 < token2 || token1 > 0 & token2 < 0)
+                        if (spaceIndex > 0 & carriageReturnIndex > 0 & spaceIndex < carriageReturnIndex || spaceIndex > 0 & carriageReturnIndex < 0)
                         {
-                            Hyperlink activeLink2 = new(new Run(outputdescript[..token1]));
-                            activeLink2.NavigateUri = new Uri(outputdescript[..token1]);
-                            activeLink2.Click += Hyperl_Click;
-                            activeLink2.Foreground = new SolidColorBrush(Colors.LightSlateGray);
-                            this.descriptionHolder.Inlines.Add(activeLink2);
-                            outputdescript = outputdescript[token1..];
+                            Hyperlink activeLink = new(new Run(remainingText[..spaceIndex]));
+                            activeLink.NavigateUri = new Uri(remainingText[..spaceIndex]);
+                            activeLink.Click += Hyperlink_Click;
+                            activeLink.Foreground = new SolidColorBrush(Colors.LightSlateGray);
+                            this.descriptionHolder.Inlines.Add(activeLink);
+                            remainingText = remainingText[spaceIndex..];
                         }
-                        else if (token2 >= 0)
+                        else if (carriageReturnIndex >= 0)
                         {
                             // Otherwise the link ends two characters past the first carriage
                             // return.
-                            Hyperlink activeLink1 = new(new Run(outputdescript[..(token2 + 2)]));
-                            activeLink1.NavigateUri = new Uri(outputdescript[..(token2 + 2)]);
-                            activeLink1.Click += Hyperl_Click;
-                            activeLink1.Foreground = new SolidColorBrush(Colors.LightSlateGray);
-                            this.descriptionHolder.Inlines.Add(activeLink1);
-                            outputdescript = outputdescript[(token2 + 2)..];
+                            Hyperlink activeLink = new(new Run(remainingText[..(carriageReturnIndex + 2)]));
+                            activeLink.NavigateUri = new Uri(remainingText[..(carriageReturnIndex + 2)]);
+                            activeLink.Click += Hyperlink_Click;
+                            activeLink.Foreground = new SolidColorBrush(Colors.LightSlateGray);
+                            this.descriptionHolder.Inlines.Add(activeLink);
+                            remainingText = remainingText[(carriageReturnIndex + 2)..];
                         }
                         else
                         {
                             // Neither a space nor a carriage return follows, so the rest of the
                             // text becomes the link and the loop ends.
-                            Hyperlink activeLink = new(new Run(outputdescript[..outputdescript.Length]));
-                            activeLink.NavigateUri = new Uri(outputdescript[..outputdescript.Length]);
-                            activeLink.Click += Hyperl_Click;
+                            Hyperlink activeLink = new(new Run(remainingText[..remainingText.Length]));
+                            activeLink.NavigateUri = new Uri(remainingText[..remainingText.Length]);
+                            activeLink.Click += Hyperlink_Click;
                             activeLink.Foreground = new SolidColorBrush(Colors.LightSlateGray);
 
                             this.descriptionHolder.Inlines.Add(activeLink);
-                            outputdescript = "";
+                            remainingText = "";
                         }
                     }
 
-                    if (outputdescript.Length > 0)
+                    if (remainingText.Length > 0)
                     {
-                        this.descriptionHolder.Inlines.Add(outputdescript);
+                        this.descriptionHolder.Inlines.Add(remainingText);
                     }
                 }
                 else
                 {
-                    this.descriptionHolder.Inlines.Add(outputdescript);
+                    this.descriptionHolder.Inlines.Add(remainingText);
                 }
             }
             catch
@@ -113,7 +113,7 @@ namespace EvtaVel.Modules.Changelogs
             }
         }
 
-        private void Hyperl_Click(object sender, RoutedEventArgs e)
+        private void Hyperlink_Click(object sender, RoutedEventArgs e)
         {
             // e.Source is the Hyperlink because this handler is attached directly to each link.
             Hyperlink hl = (Hyperlink)e.Source;

@@ -55,9 +55,8 @@ namespace EvtaVel.Modules.Slider
                 Logger.Error("### Error 157 ###");
             }
 
-            // This runs synchronously. Index 0 is skipped because DisplayBackgroundIndex loads it
-            // right after.
-            CacheAllImagesAsync();
+            // Index 0 is skipped because DisplayBackgroundIndex loads it right after.
+            CacheAllImages();
             if (sliderResponse.Count == 0)
             {
                 return;
@@ -128,7 +127,7 @@ namespace EvtaVel.Modules.Slider
             }
         }
 
-        private void CacheAllImagesAsync()
+        private void CacheAllImages()
         {
             try
             {
