@@ -547,28 +547,18 @@ namespace EvtaVel
 
         public bool CheckFreeDiskSpaceForGame(string location)
         {
-            bool diskHasSpace = false;
             string driveLetter = location.Substring(0, location.IndexOf("\\")) + "\\";
             long FreeSpaceInGb = 0;
             DriveInfo[] allDrives = DriveInfo.GetDrives();
             foreach (DriveInfo d in allDrives)
             {
-                if (d.IsReady == true && d.Name == driveLetter)
+                if (d.IsReady && d.Name == driveLetter)
                 {
                     FreeSpaceInGb = d.TotalFreeSpace / 1000000000;
                 }
             }
 
-            if (FreeSpaceInGb >= 100)
-            {
-                diskHasSpace = true;
-                return diskHasSpace;
-            }
-            else
-            {
-                diskHasSpace = false;
-                return diskHasSpace;
-            }
+            return FreeSpaceInGb >= 100;
         }
 
         private string GetLoadBalancerServer()
@@ -603,7 +593,7 @@ namespace EvtaVel
                     fbd.SelectedPath = Properties.Settings.Default.GamePath;
 
                     System.Windows.Forms.DialogResult result = fbd.ShowDialog();
-                    if (result.ToString() == "OK" && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
+                    if (result == System.Windows.Forms.DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                     {
                         bool diskHasSpace = CheckFreeDiskSpaceForGame(fbd.SelectedPath);
                         if (!diskHasSpace)
@@ -953,7 +943,7 @@ namespace EvtaVel
         private void OnGameUpdateProgressChanged(object sender, DownloadProgressChangedEventArgs e)
         {
             downloadBar.Visibility = Visibility.Visible;
-            downloadBar.Value = (long)((double)(gameUpdater.TotalSizeDownloaded + e.BytesReceived) / (double)gameUpdater.TotalSizeToDownload * 100.0);
+            downloadBar.Value = (long)((double)(gameUpdater.TotalSizeDownloaded + e.BytesReceived) / gameUpdater.TotalSizeToDownload * 100.0);
             dlTotalProgress.Text = downloadBar.Value.ToString() + "%";
             dlTotalDownloaded.Text = Extensions.SizeSuffix(gameUpdater.TotalSizeDownloaded + e.BytesReceived);
             dlTotalToDownload.Text = Extensions.SizeSuffix(gameUpdater.TotalSizeToDownload);
@@ -1310,7 +1300,7 @@ namespace EvtaVel
                 while (watchExit)
                 {
                     Process[] processes = Process.GetProcessesByName("Synolia.dat");
-                    if (!(processes.Length != 0))
+                    if (processes.Length == 0)
                     {
                         watchExit = false;
                     }

@@ -52,8 +52,7 @@ namespace EvtaVel
         private void LoadData()
         {
             string appdata = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData) + @"\Synolia\download.txt";    // %localappdata%
-            bool fileCatch = File.Exists(appdata);
-            if (fileCatch == true)
+            if (File.Exists(appdata))
             {
                 string[] lines = File.ReadAllLines(appdata);
                 // The Repair button is shown only when the first line of download.txt is exactly
@@ -99,8 +98,7 @@ namespace EvtaVel
                 // A reinstall is requested by deleting synolia.txt and downloadIndex.txt, as the
                 // options popup's reinstall does, and showing the Install button. Both branches
                 // close the window, and only the message says whether the file existed.
-                bool file = File.Exists(appdata + @"synolia.txt");
-                if (file == true)
+                if (File.Exists(appdata + @"synolia.txt"))
                 {
                     File.Delete(appdata + @"synolia.txt");
                     File.Delete(appdata + @"downloadIndex.txt");

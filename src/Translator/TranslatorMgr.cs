@@ -445,7 +445,7 @@ namespace EvtaVel.Translator
             // Only the upper end is guarded. An id at or past MAX_TRANSLATE returns a marker
             // string instead of throwing. A negative id cast from an int passes this check and
             // throws IndexOutOfRangeException on the array read below.
-            if ((int)TranslateId >= (int)TranslateIds.MAX_TRANSLATE)
+            if (TranslateId >= TranslateIds.MAX_TRANSLATE)
             {
                 // The marker names the id so the missing text is visible on screen. For example,
                 // GetTranslate(TranslateIds.MAX_TRANSLATE) returns "Error : MAX_TRANSLATE". An

@@ -113,10 +113,10 @@ namespace EvtaVel.Elements.Popups
             // The setting handlers also call this directly to refresh the two status labels.
             // Enabled shows green and disabled shows red. It ignores sender and e.
             cacheStatusHolder.Text = Settings.Default.ClearCache ? _translator.GetTranslate(TranslateIds.GAME_MORE_ENABLED_TITLE) : _translator.GetTranslate(TranslateIds.GAME_MORE_DISABLED_TITLE);
-            cacheStatusHolder.Foreground = (System.Windows.Media.Brush)Extensions.GetColorFromHex(Settings.Default.ClearCache ? "#FF00FF00" : "#FFFF0000");
+            cacheStatusHolder.Foreground = Extensions.GetColorFromHex(Settings.Default.ClearCache ? "#FF00FF00" : "#FFFF0000");
 
             autoLoginStatusHolder.Text = Settings.Default.AutoLogin ? _translator.GetTranslate(TranslateIds.GAME_MORE_ENABLED_TITLE) : _translator.GetTranslate(TranslateIds.GAME_MORE_DISABLED_TITLE);
-            autoLoginStatusHolder.Foreground = (System.Windows.Media.Brush)Extensions.GetColorFromHex(Settings.Default.AutoLogin ? "#FF00FF00" : "#FFFF0000");
+            autoLoginStatusHolder.Foreground = Extensions.GetColorFromHex(Settings.Default.AutoLogin ? "#FF00FF00" : "#FFFF0000");
         }
 
         /// <summary>
@@ -145,10 +145,10 @@ namespace EvtaVel.Elements.Popups
 
             // These repeat the Loaded refresh so the status texts also switch language on Toggle.
             cacheStatusHolder.Text = Settings.Default.ClearCache ? _translator.GetTranslate(TranslateIds.GAME_MORE_ENABLED_TITLE) : _translator.GetTranslate(TranslateIds.GAME_MORE_DISABLED_TITLE);
-            cacheStatusHolder.Foreground = (System.Windows.Media.Brush)Extensions.GetColorFromHex(Settings.Default.ClearCache ? "#FF00FF00" : "#FFFF0000");
+            cacheStatusHolder.Foreground = Extensions.GetColorFromHex(Settings.Default.ClearCache ? "#FF00FF00" : "#FFFF0000");
 
             autoLoginStatusHolder.Text = Settings.Default.AutoLogin ? _translator.GetTranslate(TranslateIds.GAME_MORE_ENABLED_TITLE) : _translator.GetTranslate(TranslateIds.GAME_MORE_DISABLED_TITLE);
-            autoLoginStatusHolder.Foreground = (System.Windows.Media.Brush)Extensions.GetColorFromHex(Settings.Default.AutoLogin ? "#FF00FF00" : "#FFFF0000");
+            autoLoginStatusHolder.Foreground = Extensions.GetColorFromHex(Settings.Default.AutoLogin ? "#FF00FF00" : "#FFFF0000");
         }
 
         /// <summary>
@@ -276,7 +276,7 @@ namespace EvtaVel.Elements.Popups
                             fbd.SelectedPath = Settings.Default.GamePath;
                             DialogResult result = fbd.ShowDialog();
                             // Cancel or an empty choice changes nothing.
-                            if (result.ToString() == "OK" && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
+                            if (result == DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                             {
                                 // Stored with a trailing backslash, for example C:\Games\Synolia
                                 // becomes C:\Games\Synolia\.

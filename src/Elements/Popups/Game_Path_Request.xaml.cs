@@ -56,7 +56,7 @@ namespace EvtaVel.Elements.Popups
 
                             // Cancel or an empty choice keeps the popup open, so the player must
                             // pick a folder or exit.
-                            if (result.ToString() == "OK" && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
+                            if (result == DialogResult.OK && !string.IsNullOrWhiteSpace(fbd.SelectedPath))
                             {
                                 // Stored as btnLocateGame_Click does: with a trailing backslash,
                                 // and mirrored to launcher.txt, which LaunchGame reads back.

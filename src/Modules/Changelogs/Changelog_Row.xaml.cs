@@ -56,7 +56,7 @@ namespace EvtaVel.Modules.Changelogs
                         }
 
                         int spaceIndex = remainingText.IndexOf(' ');
-                        int carriageReturnIndex = remainingText.IndexOf(Convert.ToChar(13));
+                        int carriageReturnIndex = remainingText.IndexOf('\r');
 
                         // & binds tighter than ||. A space ends the link when it comes before the
                         // first carriage return, or when there is no carriage return at all.
@@ -84,8 +84,8 @@ namespace EvtaVel.Modules.Changelogs
                         {
                             // Neither a space nor a carriage return follows, so the rest of the
                             // text becomes the link and the loop ends.
-                            Hyperlink activeLink = new(new Run(remainingText[..remainingText.Length]));
-                            activeLink.NavigateUri = new Uri(remainingText[..remainingText.Length]);
+                            Hyperlink activeLink = new(new Run(remainingText));
+                            activeLink.NavigateUri = new Uri(remainingText);
                             activeLink.Click += Hyperlink_Click;
                             activeLink.Foreground = new SolidColorBrush(Colors.LightSlateGray);
 

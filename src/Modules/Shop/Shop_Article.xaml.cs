@@ -44,7 +44,7 @@ namespace EvtaVel.Modules.Shop
                 promoHolder.Visibility = Visibility.Visible;
             }
 
-            if (pPictureUrl != null && !string.IsNullOrEmpty(pPictureUrl) && !string.IsNullOrWhiteSpace(pPictureUrl))
+            if (!string.IsNullOrWhiteSpace(pPictureUrl))
             {
                 // A match at position 0 is not treated as video. ".mp4" anywhere later in the URL,
                 // such as in a query, counts.
